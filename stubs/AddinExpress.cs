@@ -72,7 +72,9 @@ namespace AddinExpress.MSO
         public static void ADXUnregister(Type t)
         {
             using (var module = (ADXAddinModule)Activator.CreateInstance(t))
+            {
                 RegistryRoot(module).DeleteSubKeyTree(AddinsKey + Marshal.GenerateProgIdForType(t), false);
+            }
         }
     }
 
