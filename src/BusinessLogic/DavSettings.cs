@@ -17,12 +17,17 @@ namespace ElreNo.BusinessLogic
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ElreNo"); }
         }
 
+        public static string SettingsFile
+        {
+            get { return Path.Combine(SettingsFolder, "userSetting.json"); }
+        }
+
         public static void LoadDavSettings()
         {
             Dictionary<string, string> values = null;
             try
             {
-                string json = File.ReadAllText(Path.Combine(SettingsFolder, "userSetting.json"));
+                string json = File.ReadAllText(SettingsFile);
                 values = new JavaScriptSerializer().Deserialize<Dictionary<string, string>>(json);
             }
             catch (Exception ex)

@@ -33,7 +33,7 @@ namespace ElreNo.Tests
             var app = new OutlookApplication();
             if (json != null)
             {
-                File.WriteAllText(Path.Combine(DavSettings.SettingsFolder, "userSetting.json"), json);
+                File.WriteAllText(DavSettings.SettingsFile, json);
             }
             _module.OnConnection(app);
             return app;
@@ -108,7 +108,7 @@ namespace ElreNo.Tests
         public void LoadingSettingsAgainReplacesThem_AndAnUnreadableFileLeavesNone()
         {
             Load("{\"URL1\":\"http://a\"}");
-            File.WriteAllText(Path.Combine(DavSettings.SettingsFolder, "userSetting.json"), "x");
+            File.WriteAllText(DavSettings.SettingsFile, "x");
 
             DavSettings.LoadDavSettings();
 
