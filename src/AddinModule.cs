@@ -165,11 +165,9 @@ namespace ElreNo
                 // new buttons are created for every url
                 foreach (BusinessLogic.WSUrl url in _settings.WebUrls)
                 {
-                    ADXRibbonButton btn = new ADXRibbonButton();
                     // The menu owns each dynamic button through components, so disposing the
-                    // module disposes them too; the button built on the line above is discarded
-                    // unused.
-                    btn = new ADXRibbonButton(components);
+                    // module disposes them too.
+                    ADXRibbonButton btn = new ADXRibbonButton(components);
                     this.adxRMSearchOneows.Controls.Add(btn);
                     this.adxRMSearchOneows.Dynamic = true;
 

@@ -81,7 +81,6 @@ namespace AddinExpress.MSO
     /// <summary>What the ribbon's tabs, groups, buttons and menus share.</summary>
     public class ADXRibbonControl : Component, IRibbonControl
     {
-        public ADXRibbonControl() { }
         public ADXRibbonControl(IContainer container) { container.Add(this); }
 
         public string Caption { get; set; }
@@ -114,7 +113,6 @@ namespace AddinExpress.MSO
 
     public class ADXRibbonButton : ADXRibbonControl
     {
-        public ADXRibbonButton() { }
         public ADXRibbonButton(IContainer container) : base(container) { }
 
         public string SuperTip { get; set; }
