@@ -178,7 +178,7 @@ namespace ElreNo
                     btn.SuperTip = url.UrlLink;
                     // Ids must stay unique within the ribbon, so the index counts up from 0 in the
                     // order urls were added, e.g. adxRibbonBtnDymUrl_0 to adxRibbonBtnDymUrl_4.
-                    btn.Id = "adxRibbonBtnDymUrl_" + (i++); ;
+                    btn.Id = "adxRibbonBtnDymUrl_" + (i++);
                     btn.ImageTransparentColor = System.Drawing.Color.Transparent;
                     btn.Ribbons = AddinExpress.MSO.ADXRibbons.msrOutlookExplorer;
 
