@@ -59,10 +59,16 @@ namespace AddinExpress.MSO
             return module.RegisterForAllUsers ? Registry.LocalMachine : Registry.CurrentUser;
         }
 
+        /// <summary>The module's key under Outlook's add-ins, named by its ProgId.</summary>
+        public static string AddinKey(Type t)
+        {
+            return AddinsKey + Marshal.GenerateProgIdForType(t);
+        }
+
         public static void ADXRegister(Type t)
         {
             using (var module = (ADXAddinModule)Activator.CreateInstance(t))
-            using (RegistryKey key = RegistryRoot(module).CreateSubKey(AddinsKey + Marshal.GenerateProgIdForType(t)))
+            using (RegistryKey key = RegistryRoot(module).CreateSubKey(AddinKey(t)))
             {
                 key.SetValue("FriendlyName", module.AddinName);
                 key.SetValue("LoadBehavior", 3, RegistryValueKind.DWord);
@@ -73,7 +79,7 @@ namespace AddinExpress.MSO
         {
             using (var module = (ADXAddinModule)Activator.CreateInstance(t))
             {
-                RegistryRoot(module).DeleteSubKeyTree(AddinsKey + Marshal.GenerateProgIdForType(t), false);
+                RegistryRoot(module).DeleteSubKeyTree(AddinKey(t), false);
             }
         }
     }

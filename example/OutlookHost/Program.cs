@@ -29,7 +29,7 @@ namespace OutlookHost
                 return 0;
             }
 
-            string key = ADXAddinModule.AddinsKey + Marshal.GenerateProgIdForType(addin);
+            string key = ADXAddinModule.AddinKey(addin);
             using (RegistryKey registration = Registry.CurrentUser.OpenSubKey(key) ?? Registry.LocalMachine.OpenSubKey(key))
             {
                 if (registration == null || !3.Equals(registration.GetValue("LoadBehavior")))
